@@ -9,7 +9,8 @@ out=$(dotnet build src -o "$t/i/bin/x" 2>&1) || { echo "$out"; exit 1; }
 pass=0 fail=0
 put() { # install folder, then the programs to copy into it
   local d=$1; shift
-  for p; do mkdir -p "$d/app"; cp "stubs/$p" "$d/$p"; done
+  mkdir -p "$d/app"
+  for p; do cp "stubs/$p" "$d/$p"; done
 }
 check() { # case name, expected output, launcher arguments
   local got; got=$("$launcher" "${@:3}" 2>&1)
