@@ -15,7 +15,7 @@ namespace Chapter2Launcher
     {
         [DllImport("kernel32.dll")]
         private static extern uint GetModuleFileName(IntPtr hModule, StringBuilder lpFilename, int nSize);
-        private static readonly int MAX_PATH = 255;
+        private static readonly int MAX_PATH = 260;
 
         /// <summary>
         /// On Windows, a zero module handle asks kernel32 for the running executable's path. Other
